@@ -114,7 +114,7 @@ public class MainMenu : MonoBehaviour {
 		
 		_calibrateSliderValue = PlayerPrefs.GetFloat("paddleDeadZone");
 		// Set Defaults if not set
-		if(_calibrateSliderValue< _paddleDeadLow || _calibrateSliderValue > _paddleSpeedHigh)
+		if(_calibrateSliderValue< _paddleDeadLow || _calibrateSliderValue > _paddleDeadHigh)
 		{
 			_calibrateSliderValue = 0f;
 			PlayerPrefs.SetFloat("paddleDeadZone", _calibrateSliderValue);
@@ -353,7 +353,7 @@ public class MainMenu : MonoBehaviour {
 		GUI.BeginGroup (new Rect ((Screen.width * 0.5f) - 150, (Screen.height*0.5f) - 50, 300, 300));
 		GUI.Label(new Rect(0, 0, 300, 40), calibrateAdjust);
 		GUI.Label(new Rect(0, 45, 300, 40), calibrateSlider);
-		_calibrateSliderValue = GUI.HorizontalSlider(new Rect(0, 45, 300, 30), _calibrateSliderValue, _paddleDeadLow, _paddleDeadHigh) * -1;
+		_calibrateSliderValue = GUI.HorizontalSlider(new Rect(0, 45, 300, 30), _calibrateSliderValue * -1, _paddleDeadLow, _paddleDeadHigh) * -1;
 			
 		GUI.skin = mySkinBack;
 		if( GUI.Button(new Rect(75, 130, 150, 50), "") )
