@@ -36,6 +36,14 @@ public class JobTests
 		return Play("frames 1", "click 450 290", retro ? "click 600 300" : "click 300 300", $"click {345 + cell % 5 * 70} {198 + cell / 5 * 56}");
 	}
 
+	// The first level of a mode, with the default paddle speed the menu saves.
+	internal static void StartLevel (bool retro)
+	{
+		LevelMaster.isRetro = retro;
+		Example.Start(retro ? "24" : "2");
+		Play("pref paddleSpeed 200.0");
+	}
+
 	[Fact]
 	public void Menu_buttons_move_between_screens_and_exit_quits ()
 	{
@@ -117,9 +125,8 @@ public class JobTests
 	[Fact]
 	public void Paddle_steers_by_keys_and_tilt_launches_one_ball_and_pauses ()
 	{
-		LevelMaster.isRetro = false;
-		Example.Start("2");
-		Play("pref paddleSpeed 200.0", "frames 1", "axis 1", "frames 1", "axis 0");
+		StartLevel(false);
+		Play("frames 1", "axis 1", "frames 1", "axis 0");
 		Assert.Equal(4, At("Paddle").x, 4);
 		Play("tilt -0.5", "frames 1", "tilt 0");
 		Assert.Equal(6, At("Paddle").x, 4);

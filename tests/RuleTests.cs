@@ -32,9 +32,8 @@ public class RuleTests
 	[Fact]
 	public void Paddle_stays_within_max_and_a_pause_freezes_it_and_its_launch ()
 	{
-		LevelMaster.isRetro = false;
-		Example.Start("2");
-		Play("pref paddleSpeed 200.0", "axis 1", "frames 10");
+		StartLevel(false);
+		Play("axis 1", "frames 10");
 		Assert.Equal(14, At("Paddle").x);
 		Play("axis -1", "frames 10", "axis 0");
 		Assert.Equal(-14, At("Paddle").x);
@@ -48,9 +47,8 @@ public class RuleTests
 	[Fact]
 	public void Paddle_touch_steers_by_screen_side_and_launches_after_0_7_s ()
 	{
-		LevelMaster.isRetro = false;
-		Example.Start("2");
-		Play("pref paddleSpeed 200.0", "pref isTilt 0", "frames 1", "touch Moved 700 100", "touch Moved 700 100", "touch Moved 100 100", "touch Moved 480 100");
+		StartLevel(false);
+		Play("pref isTilt 0", "frames 1", "touch Moved 700 100", "touch Moved 700 100", "touch Moved 100 100", "touch Moved 480 100");
 		Assert.Equal(1, At("Paddle").x, 4);
 		Play("touch Began 700 100");
 		Assert.DoesNotContain(Engine.scene, g => g.name == "Ball");
@@ -61,9 +59,8 @@ public class RuleTests
 	[Fact]
 	public void Retro_raises_the_key_speed_by_a_fifth_but_not_the_touch_speed ()
 	{
-		LevelMaster.isRetro = true;
-		Example.Start("24");
-		Play("pref paddleSpeed 200.0", "frames 1", "axis 1", "frames 1", "axis 0");
+		StartLevel(true);
+		Play("frames 1", "axis 1", "frames 1", "axis 0");
 		Assert.Equal(4.8f, At("Paddle").x, 4);
 		Assert.Equal(1, Part<Paddle>("Paddle").touchSpeed, 4);
 	}
