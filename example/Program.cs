@@ -10,6 +10,7 @@ using Object = UnityEngine.Object;
 public static class Example
 {
 	const float Step = 0.02f;
+	static string _scene;
 
 	static void Main (string[] args)
 	{
@@ -96,6 +97,7 @@ public static class Example
 
 	static void Build (string scene)
 	{
+		_scene = scene;
 		switch (scene)
 		{
 			case "menu":
@@ -202,7 +204,7 @@ public static class Example
 	// saved settings and the GUI drawn in the last frame.
 	static void Show ()
 	{
-		Console.WriteLine($"scene {Application.loadedLevel}, time {Time.time:0.###} s");
+		Console.WriteLine($"scene {_scene}, time {Time.time:0.###} s");
 		foreach (GameObject g in Engine.scene)
 		{
 			Rigidbody body = g.GetComponent<Rigidbody>();

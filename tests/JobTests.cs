@@ -151,7 +151,7 @@ public class JobTests
 		Play("hit SideWallLeft Ball");
 		Assert.InRange(ball.velocity.z, 11, 13);
 		float z = ball.velocity.z;
-		ball.position = new Vector3(2, 0, 3);
+		ball.transform.position = new Vector3(2, 0, 3);
 		Play("hit SideWallLeft Ball");
 		Assert.InRange(ball.velocity.z, z - 3, z - 1);
 		Play("hit Paddle PowerUp");

@@ -15,9 +15,6 @@ public class HighScoreServer
 	public const int DefaultPort = 8099;
 	public const string DefaultKey = "paddleAndBricks";
 
-	// The server's current day; "actual" lists count only scores posted on it.
-	public Func<DateTime> today = () => DateTime.Today;
-
 	readonly string _key;
 	readonly HttpListener _listener = new HttpListener();
 	readonly HashSet<string> _players = new HashSet<string>();
@@ -80,7 +77,7 @@ public class HighScoreServer
 					string hash = Convert.ToHexStringLower(MD5.HashData(Encoding.UTF8.GetBytes(name + q["score"] + _key)));
 					if (q["hash"] != hash)
 						return "ERROR;wrong hash";
-					_scores.Add((name, score, mode, today()));
+					_scores.Add((name, score, mode, DateTime.Today));
 					return "OK";
 				case "getGlobalPlayerRank":
 				case "getActualPlayerRank":
@@ -98,8 +95,9 @@ public class HighScoreServer
 	}
 
 	// One row a player, his best score in this mode, best first: position;name;score;date;mode;
+	// "Actual" lists count only the scores posted on the server's current day.
 	IEnumerable<string> Rows (string mode, bool todayOnly) =>
-		_scores.Where(s => s.mode == mode && (!todayOnly || s.day == today()))
+		_scores.Where(s => s.mode == mode && (!todayOnly || s.day == DateTime.Today))
 			.GroupBy(s => s.name)
 			.Select(g => g.OrderByDescending(s => s.score).First())
 			.OrderByDescending(s => s.score)

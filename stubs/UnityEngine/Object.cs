@@ -110,8 +110,6 @@ namespace UnityEngine
 			set => gameObject.active = value;
 		}
 
-		public Component GetComponent (Type type) => gameObject.GetComponent(type);
-
 		// This object's components and those of the objects below it.
 		public Component[] GetComponentsInChildren (Type type) =>
 			Engine.scene.Where(g => g.active && g.transform.IsUnder(transform))

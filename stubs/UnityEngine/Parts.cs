@@ -10,11 +10,7 @@ namespace UnityEngine
 	{
 		public Vector3 velocity;
 
-		public Vector3 position
-		{
-			get => transform.position;
-			set => transform.position = value;
-		}
+		public Vector3 position => transform.position;
 	}
 
 	public class Collision
