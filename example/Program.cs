@@ -183,9 +183,16 @@ public static class Example
 			Type type = f.FieldType;
 			if (!typeof(Object).IsAssignableFrom(type) || f.GetValue(part) != null)
 				continue;
-			GameObject prefab = type == typeof(GameObject) || type.IsSubclassOf(typeof(Component)) ? Prefab(f.Name) : null;
-			Object blank = prefab == null ? (Object)Activator.CreateInstance(type)
-				: type == typeof(GameObject) ? prefab : prefab.GetComponent(type) ?? prefab.AddComponent(type);
+			Object blank;
+			if (type == typeof(GameObject))
+				blank = Prefab(f.Name);
+			else if (type.IsSubclassOf(typeof(Component)))
+			{
+				GameObject prefab = Prefab(f.Name);
+				blank = prefab.GetComponent(type) ?? prefab.AddComponent(type);
+			}
+			else
+				blank = (Object)Activator.CreateInstance(type);
 			blank.name = f.Name;
 			f.SetValue(part, blank);
 		}

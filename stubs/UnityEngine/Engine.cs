@@ -52,10 +52,6 @@ namespace UnityEngine
 			drawn.Clear();
 			Each(b => b.enabled && b.started, b => { GUI.Begin(); Call(b, "OnGUI"); });
 
-			Engine.click = null;
-			Engine.typed = null;
-			Engine.key = null;
-			touches = new Touch[0];
 			if (levelToLoad == null)
 				return false;
 			foreach (GameObject g in scene.Where(g => !g.kept).ToList())
