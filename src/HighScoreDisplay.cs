@@ -121,14 +121,14 @@ public class HighScoreDisplay : MonoBehaviour {
 		
 		if(GUI.Button(new Rect(xRef, yRef, widthRef, 20), "Refresh Global Easy"))
 		{
-			// int.Parse throws on empty or non-numeric TOPX text; the limit is read only when a
+			// Empty or non-numeric TOPX text keeps the last limit; the limit is read only when a
 			// refresh button is pressed.
-			hs.iMaxTOP=int.Parse(stringToEditTOP);
+			hs.iMaxTOP=int.TryParse(stringToEditTOP, out int top) ? top : hs.iMaxTOP;
 			StartCoroutine(hs.getGlobalTOPX("1"));
 		}
 		if(GUI.Button(new Rect(xRef+widthRef+20, yRef, widthRef, 20), "Refesh Global Hard"))
 		{
-			hs.iMaxTOP=int.Parse(stringToEditTOP);
+			hs.iMaxTOP=int.TryParse(stringToEditTOP, out int top) ? top : hs.iMaxTOP;
 			StartCoroutine(hs.getGlobalTOPX("2"));
 		}
 		
@@ -139,12 +139,12 @@ public class HighScoreDisplay : MonoBehaviour {
 		
 		if(GUI.Button(new Rect(xRef, yRef+25, widthRef, 20), "Refesh Actual Easy"))
 		{
-			hs.iMaxTOP=int.Parse(stringToEditTOP);
+			hs.iMaxTOP=int.TryParse(stringToEditTOP, out int top) ? top : hs.iMaxTOP;
 			StartCoroutine(hs.getActualTOPX("1"));
 		}
 		if(GUI.Button(new Rect(xRef+widthRef+20, yRef+25, widthRef, 20), "Refesh Actual Hard"))
 		{
-			hs.iMaxTOP=int.Parse(stringToEditTOP);
+			hs.iMaxTOP=int.TryParse(stringToEditTOP, out int top) ? top : hs.iMaxTOP;
 			StartCoroutine(hs.getActualTOPX("2"));
 		}
 		

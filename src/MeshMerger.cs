@@ -109,6 +109,13 @@ public class MeshMerger : MonoBehaviour {
         mesh.triangles = triangles;
         mesh.bindposes = bindPoses;
  
+        // An object holds one renderer, so its own hidden one makes room for the skinned one.
+        MeshRenderer ownRenderer = gameObject.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
+        if (ownRenderer)
+        {
+            DestroyImmediate(ownRenderer);
+        }
+ 
         SkinnedMeshRenderer meshRnd = gameObject.AddComponent(typeof(SkinnedMeshRenderer)) as SkinnedMeshRenderer;
         meshRnd.sharedMesh = mesh;
         meshRnd.bones = bones;

@@ -26,9 +26,9 @@ public class MobclixTest : MonoBehaviour
 		refreshTime = GUI.TextField(new Rect(25, 410, 80, 50), refreshTime);
 		if (GUI.Button(new Rect(115, 410, 160, 50), "Set refresh time"))
 		{
-			// long.Parse throws on empty or non-numeric text, so the field must hold digits before
-			// pressing.
-			obj_adView.Call("setRefreshTime", long.Parse(refreshTime));
+			// Empty or non-numeric text sets no refresh time.
+			if (long.TryParse(refreshTime, out long time))
+				obj_adView.Call("setRefreshTime", time);
 		}
 		
 		if (GUI.Button(new Rect(25, 480, 160, 50), "Pause"))

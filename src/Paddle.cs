@@ -143,7 +143,7 @@ public class Paddle : MonoBehaviour {
 				{
 					_canSpawnBall = false;
 	            	BreakoutGame.SP.SpawnBall();
-					
+					break;
 				}
 			}			
 		}

@@ -163,7 +163,10 @@ public class JobTests
 	public void Scene_parts_move_as_their_comments_say ()
 	{
 		Example.Start("2");
-		Play("frames 50");
+		// The spinning power-up travels toward the player at 15 a second.
+		Play("frames 10");
+		Assert.Equal(11, At("PowerUp").z, 3);
+		Play("frames 40");
 		Assert.Equal(1, At("MoveMe").x, 3);
 		Assert.Equal(1, At("MoveMeUp").z, 3);
 		Assert.Equal((-5, 25), (MathF.Round(At("FallingBlock").y, 3), MathF.Round(At("FallingBlock").z, 3)));
@@ -208,6 +211,16 @@ public class JobTests
 		Assert.Equal(new[] { "Brick1", "Brick2", "Brick3" }, merged.bones.Select(b => b.gameObject.name));
 		Assert.Equal((1f, 1), (merged.sharedMesh.boneWeights[4].weight0, merged.sharedMesh.boneWeights[4].boneIndex0));
 		Assert.False(Part<MeshRenderer>("Brick2").enabled);
+		Assert.Same(Part<MeshMerger>("Bricks").material, merged.material);
+		// A merging object with its own mesh: the skinned renderer takes its own renderer's place.
+		Example.Start("2");
+		GameObject bricks = Engine.scene.First(g => g.name == "Bricks");
+		bricks.AddComponent<MeshFilter>().mesh = Part<MeshFilter>("Brick1").mesh;
+		bricks.AddComponent<MeshRenderer>();
+		Play("frames 1");
+		merged = Part<SkinnedMeshRenderer>("Bricks");
+		Assert.Equal(16, merged.sharedMesh.vertices.Length);
+		Assert.Same(merged, Part<Renderer>("Bricks"));
 		Assert.Same(Part<MeshMerger>("Bricks").material, merged.material);
 	}
 

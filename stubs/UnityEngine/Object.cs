@@ -48,6 +48,9 @@ namespace UnityEngine
 				c.gameObject.components.Remove(c);
 		}
 
+		// Destroy already takes effect at once here.
+		public static void DestroyImmediate (Object o) => Destroy(o);
+
 		// Kept through scene loads.
 		public static void DontDestroyOnLoad (Object o) => (o as GameObject ?? ((Component)o).gameObject).kept = true;
 
