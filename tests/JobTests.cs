@@ -214,7 +214,7 @@ public class JobTests
 		Assert.Same(Part<MeshMerger>("Bricks").material, merged.material);
 		// A merging object with its own mesh: the skinned renderer takes its own renderer's place.
 		Example.Start("2");
-		GameObject bricks = Engine.scene.First(g => g.name == "Bricks");
+		GameObject bricks = Part<MeshMerger>("Bricks").gameObject;
 		bricks.AddComponent<MeshFilter>().mesh = Part<MeshFilter>("Brick1").mesh;
 		bricks.AddComponent<MeshRenderer>();
 		Play("frames 1");
