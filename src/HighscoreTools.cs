@@ -34,30 +34,30 @@ public class HighscoreTools
 	        return hashString.PadLeft(32, '0');
 	    }	
 
-	public static List<Score> getDataScoreTransform(string data, int nbcolumn)
+	public static List<Score> getDataScoreTransform(string data, int columnCount)
 	{
-		List<Score> t_l = new List<Score>();
+		List<Score> scores = new List<Score>();
 		// Fields are split on ';' in the order position, name, score, date, mode.
-		string[] temporaire = data.Split(';');
+		string[] fields = data.Split(';');
 
 		// Integer division drops any incomplete row; 11 fields with 5 columns give 2 rows.
-		int nb = temporaire.Length/nbcolumn;
+		int rowCount = fields.Length/columnCount;
 					
-		for (int i=0;i<nb;i++)
+		for (int i=0;i<rowCount;i++)
 		{
 			Score s;
 			// Position and score must be integers or int.Parse throws; reads stop at index 4, so
-			// nbcolumn must be at least 5.
-			s.position=int.Parse(temporaire[0+i*nbcolumn]);
-			s.pseudoname=temporaire[1+i*nbcolumn];
-			s.score=int.Parse(temporaire[2+i*nbcolumn]);
-			s.date=temporaire[3+i*nbcolumn];
-			s.mode=temporaire[4+i*nbcolumn];
+			// columnCount must be at least 5.
+			s.position=int.Parse(fields[0+i*columnCount]);
+			s.pseudoname=fields[1+i*columnCount];
+			s.score=int.Parse(fields[2+i*columnCount]);
+			s.date=fields[3+i*columnCount];
+			s.mode=fields[4+i*columnCount];
 
-			t_l.Add(s);
+			scores.Add(s);
 		}
 		
-		return t_l;
+		return scores;
 	}			
 	
 	
