@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Collections;
 using UnityEngine;
 
 public class HighScoreDisplay : MonoBehaviour {
@@ -154,19 +153,17 @@ public class HighScoreDisplay : MonoBehaviour {
 		// The content is 20 times the view height, so long lists can scroll.
 		scrollPosition =GUI.BeginScrollView(new Rect(x,y,width,height),scrollPosition,new Rect(0,0,width-20,height*20));
 		
-		List<Score> ls = new List<Score>();
 		// The reply is rebuilt into rows on every GUI event, using five fields per row.
-		ls=HighscoreTools.getDataScoreTransform(hs.sResultPostReturn, 5);
+		List<Score> scores = HighscoreTools.getDataScoreTransform(hs.sResultPostReturn, 5);
 		
-		IEnumerator etor = ls.GetEnumerator();
+		IEnumerator<Score> etor = scores.GetEnumerator();
 		innertext=string.Empty;
 		while (etor.MoveNext())
 		{
-			Score tempoS;
-			tempoS =(Score) etor.Current;
+			Score row = etor.Current;
 			// Columns are shown as position, name, mode, score, date, which differs from their
 			// order in the reply.
-			innertext+="\t\t"+tempoS.position.ToString()+"\t\t"+tempoS.pseudoname.ToString()+"\t\t"+tempoS.mode.ToString()+"\t\t"+tempoS.score.ToString()+"\t\t"+tempoS.date.ToString()+"\n";
+			innertext+="\t\t"+row.position.ToString()+"\t\t"+row.pseudoname.ToString()+"\t\t"+row.mode.ToString()+"\t\t"+row.score.ToString()+"\t\t"+row.date.ToString()+"\n";
 		}
 		
 		// Edits in the text area last only until the next GUI event rebuilds the text.
