@@ -16,8 +16,8 @@ public class PaddleOpposite : MonoBehaviour {
 		Rigidbody ball = collisionInfo.rigidbody;
 		// The ball gains sideways speed in proportion to how far from the paddle centre it hit; 2
 		// units right of centre adds 1 to velocity.x.
-		float _diffX = ball.position.x - _myTransform.position.x;
-		ball.velocity = new Vector3(ball.velocity.x + _diffX / 2.0f, ball.velocity.y, ball.velocity.z);
+		float diffX = ball.position.x - _myTransform.position.x;
+		ball.velocity = new Vector3(ball.velocity.x + diffX / 2.0f, ball.velocity.y, ball.velocity.z);
 		Instantiate(sparkPrefab, collisionInfo.transform.position, Quaternion.identity);
 	}
 }

@@ -5,9 +5,9 @@ public class ScrollingCredits : MonoBehaviour {
 	float _scrollSpeed = 0.1f;
 	
 	void Update () {
-		int _creditCnt=myGUICredits.Length;
+		int creditCount=myGUICredits.Length;
 		// loop through the array of GUITexts
-		for ( int i=0; i<_creditCnt; i++ ){
+		for ( int i=0; i<creditCount; i++ ){
 			myGUICredits[i].transform.Translate(Vector3.up * Time.deltaTime * _scrollSpeed);
 			// Each text that rises above 0.6 restarts at -1, so the credits loop without end.
 			if ( myGUICredits[i].transform.position.y > .6f ){ // end of credits, re-loop
