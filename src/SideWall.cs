@@ -13,14 +13,14 @@ public class SideWall : MonoBehaviour {
 	void OnCollisionExit(Collision collisionInfo) {
 		Instantiate(sparkPrefab, collisionInfo.transform.position, Quaternion.identity);
 		Rigidbody ball = collisionInfo.rigidbody;
-		float newPosZ = Random.Range(1f, 3f);
+		float speedChangeZ = Random.Range(1f, 3f);
 		// Comparing with the previous hit's z keeps pushing the ball the way it was already
 		// travelling along z.
 		if ( _prevPosZ > collisionInfo.transform.position.z ){
-			ball.velocity = new Vector3(ball.velocity.x, ball.velocity.y, ball.velocity.z - newPosZ);
+			ball.velocity = new Vector3(ball.velocity.x, ball.velocity.y, ball.velocity.z - speedChangeZ);
 		}
 		else {
-			ball.velocity = new Vector3(ball.velocity.x, ball.velocity.y, ball.velocity.z + newPosZ);
+			ball.velocity = new Vector3(ball.velocity.x, ball.velocity.y, ball.velocity.z + speedChangeZ);
 		}
 		_prevPosZ = collisionInfo.transform.position.z;
 	}
