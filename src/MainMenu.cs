@@ -228,7 +228,6 @@ public class MainMenu : MonoBehaviour {
 		// completed, cells 0 to 2 work and "?" cells do nothing.
 		if(_selGrid + 2 <= _retrosCompleted +1)
 		{
-			myMusic = null;
 			myMusic = new GameObject();
 			
 			LevelMaster.isRetro = true;			
@@ -278,7 +277,6 @@ public class MainMenu : MonoBehaviour {
 		// nextLevel 2.
 		if(_selGrid + 2 <= _levelsCompleted +1)
 		{
-			myMusic = null;
 			myMusic = new GameObject();
 			
 			LevelMaster.isRetro = false;
