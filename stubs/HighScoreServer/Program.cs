@@ -1,5 +1,5 @@
 // A small working replacement of the game's online high-score server, which can't be had here: players and
-// scores kept in memory, served on localhost by the protocol in shared/design.md.
+// scores kept in memory, served on localhost by the protocol that the game's iXHighScoreBinding speaks.
 // Usage: HighScoreServer [port] [secret key]   (defaults: the game's binding's, 8099 and its key)
 using System;
 using System.Collections.Generic;
